@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Fenvato.SpanishResidenceValidation.Models
+{
+    /// <summary>
+    /// This class represents the WCF operation response.
+    /// </summary>
+
+    [DataContract]
+    public class ModifyFareConstructionResponse : ResponseCompositeType
+    {
+
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace Fenvato.SpanishResidenceValidation.Models
+{
+    /// <summary>
+    /// This class represents the WCF operation response.
+    /// </summary>
+
+    [DataContract]
+    public class VoidingResponseCompositeType : ResponseCompositeType
+    {
+    }   
+}
