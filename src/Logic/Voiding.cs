@@ -9,7 +9,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
     using Fenvato.SpanishResidenceValidation.DataModel;
     using Fenvato.SpanishResidenceValidation.Helpers;
     using Fenvato.SpanishResidenceValidation.Models;
-    using Fenvato.SpanishResidenceValidation.Models.Enumerations;
+    using static Fenvato.SpanishResidenceValidation.Models.Enumerations;
     using Fenvato.SpanishResidenceValidation.Properties;
 
     /// <summary>

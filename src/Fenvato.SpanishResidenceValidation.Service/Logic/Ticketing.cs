@@ -13,7 +13,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
     using Fenvato.SpanishResidenceValidation.DataModel;
     using Fenvato.SpanishResidenceValidation.Helpers;
     using Fenvato.SpanishResidenceValidation.Models;
-    using Fenvato.SpanishResidenceValidation.Models.Enumerations;
+    using static Fenvato.SpanishResidenceValidation.Models.Enumerations;
     using Fenvato.SpanishResidenceValidation.Properties;
 
     using Person = DataModel.Person;
@@ -232,7 +232,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                 response.StatusCode = Resources.INVALID_AIRLINEACCOUNTCODE_CODE;
                 response.StatusDescription = Resources.INVALID_AIRLINEACCOUNTCODE_DESCRIPTION;
             }
-            else if (request.KeyType == KeyType.NotSpecified)
+            else if (request.KeyType == KeyType.Undefined)
             {
                 response.StatusCode = Resources.KEYTYPE_REQUIRED_CODE;
                 response.StatusDescription = Resources.KEYTYPE_REQUIRED_DESCRIPTION;

@@ -156,7 +156,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                 airFareManipulation.Endorsement3 = airFiledFareQuote.EndorsementLine3;
                 airFareManipulation.FareNumber = airFiledFareQuote.Number;
                 
-                if (airFareManipulation.PlantingCarrier != null)
+                if (airFiledFareQuote.PlatingCarrier != null)
                 {
                     airFareManipulation.PlantingCarrier = airFiledFareQuote.PlatingCarrier.ToString();
                 }
