@@ -20,15 +20,10 @@ namespace Fenvato.SpanishResidenceValidation
         /// <returns>The ticketing status.</returns>
         public TicketingResponseCompositeType DoTicketing(TicketingRequestCompositeType request)
         {
-            var response = new TicketingResponseCompositeType();
-            if (!IsAuthorized(request, out var statusCode, out var statusDescription))
-            {
-                response.StatusCode = statusCode;
-                response.StatusDescription = statusDescription;
-                return response;
-            }
-
-            return new Ticketing().DoTicketing(request, AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc);
+            var error = AuthorizationError(request);
+            return error == null
+                ? new Ticketing().DoTicketing(request, AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc)
+                : new TicketingResponseCompositeType { StatusCode = error[0], StatusDescription = error[1] };
         }
 
         /// <summary>
@@ -38,15 +33,10 @@ namespace Fenvato.SpanishResidenceValidation
         /// <returns>The voiding status.</returns>
         public VoidingResponseCompositeType DoTicketVoiding(VoidingRequestCompositeType request)
         {
-            var response = new VoidingResponseCompositeType();
-            if (!IsAuthorized(request, out var statusCode, out var statusDescription))
-            {
-                response.StatusCode = statusCode;
-                response.StatusDescription = statusDescription;
-                return response;
-            }
-
-            return new Voiding().DoVoid(request, AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc);
+            var error = AuthorizationError(request);
+            return error == null
+                ? new Voiding().DoVoid(request, AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc)
+                : new VoidingResponseCompositeType { StatusCode = error[0], StatusDescription = error[1] };
         }
 
         /// <summary>
@@ -56,15 +46,10 @@ namespace Fenvato.SpanishResidenceValidation
         /// <returns>The refund status.</returns>
         public RefundResponse DoRefund(RefundRequest request)
         {
-            var response = new RefundResponse();
-            if (!IsAuthorized(request, out var statusCode, out var statusDescription))
-            {
-                response.StatusCode = statusCode;
-                response.StatusDescription = statusDescription;
-                return response;
-            }
-
-            return new Refunding().DoRefund(request);
+            var error = AuthorizationError(request);
+            return error == null
+                ? new Refunding().DoRefund(request)
+                : new RefundResponse { StatusCode = error[0], StatusDescription = error[1] };
         }
 
         /// <summary>
@@ -74,15 +59,10 @@ namespace Fenvato.SpanishResidenceValidation
         /// <returns>The check-in data.</returns>
         public SsrCkinInformationResponse RetrieveSsrCkinInformation(SsrCkinInformationRequest request)
         {
-            var response = new SsrCkinInformationResponse();
-            if (!IsAuthorized(request, out var statusCode, out var statusDescription))
-            {
-                response.StatusCode = statusCode;
-                response.StatusDescription = statusDescription;
-                return response;
-            }
-
-            return new SsrCkinInformation().RetrieveSsrCkinInformation(request);
+            var error = AuthorizationError(request);
+            return error == null
+                ? new SsrCkinInformation().RetrieveSsrCkinInformation(request)
+                : new SsrCkinInformationResponse { StatusCode = error[0], StatusDescription = error[1] };
         }
 
         /// <summary>
@@ -92,40 +72,29 @@ namespace Fenvato.SpanishResidenceValidation
         /// <returns>The fare construction status.</returns>
         public ModifyFareConstructionResponse ModifyFareConstruction(ModifyFareConstructionRequest request)
         {
-            var response = new ModifyFareConstructionResponse();
-            if (!IsAuthorized(request, out var statusCode, out var statusDescription))
-            {
-                response.StatusCode = statusCode;
-                response.StatusDescription = statusDescription;
-                return response;
-            }
-
-            var factory = new GalileoWebServicesFactory(Settings.Default.GwsAuthServer);
-            return new FareConstruction().DoFareModification(request, factory, AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc);
+            var error = AuthorizationError(request);
+            return error == null
+                ? new FareConstruction().DoFareModification(request, new GalileoWebServicesFactory(Settings.Default.GwsAuthServer), AuthorizationHelper.DecryptedToken.ClientId, AuthorizationHelper.DecryptedToken.Pcc)
+                : new ModifyFareConstructionResponse { StatusCode = error[0], StatusDescription = error[1] };
         }
 
         /// <summary>
         /// Checks the authorization token of a request.
         /// </summary>
         /// <param name="request">The request.</param>
-        /// <param name="statusCode">The AUTH error code when the token is refused.</param>
-        /// <param name="statusDescription">The AUTH error description when the token is refused.</param>
-        /// <returns>Whether the token is valid.</returns>
-        private static bool IsAuthorized(RequestCompositeType request, out string statusCode, out string statusDescription)
+        /// <returns>Null when the token is valid, else the code and description of its AUTH error.</returns>
+        private static string[] AuthorizationError(RequestCompositeType request)
         {
-            statusCode = Resources.AUTH_ERROR_INVALID_TOKEN_CODE;
-            statusDescription = Resources.AUTH_ERROR_INVALID_TOKEN_DESCRIPTION;
-
             try
             {
-                return AuthorizationHelper.AuthorizationTokenValidation(request.AuthorizationToken, Settings.Default.AuthServerServiceDescription);
+                return AuthorizationHelper.AuthorizationTokenValidation(request.AuthorizationToken, Settings.Default.AuthServerServiceDescription)
+                    ? null
+                    : new[] { Resources.AUTH_ERROR_INVALID_TOKEN_CODE, Resources.AUTH_ERROR_INVALID_TOKEN_DESCRIPTION };
             }
             catch (Exception exc)
             {
                 TraceHelper.ErrorMessage("Authorization token not read", exc);
-                statusCode = Resources.AUTH_ERROR_ERROR_DECRYPTING_TOKEN_CODE;
-                statusDescription = Resources.AUTH_ERROR_ERROR_DECRYPTING_TOKEN_DESCRIPTION;
-                return false;
+                return new[] { Resources.AUTH_ERROR_ERROR_DECRYPTING_TOKEN_CODE, Resources.AUTH_ERROR_ERROR_DECRYPTING_TOKEN_DESCRIPTION };
             }
         }
     }
