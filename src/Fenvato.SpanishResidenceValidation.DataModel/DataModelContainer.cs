@@ -52,12 +52,13 @@ namespace Fenvato.SpanishResidenceValidation.DataModel
         }
 
         /// <summary>
-        /// Names the dependent side of the one-to-one between a residence query and its ticket.
+        /// Relates a residence query to the tickets registered against it; its last ticket is read, not stored.
         /// </summary>
         /// <param name="modelBuilder">The model builder.</param>
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<ResidenceQuery>().HasOne(query => query.Ticket).WithOne(ticket => ticket.ResidenceQuery).HasForeignKey<Ticket>("ResidenceQueryId");
+            modelBuilder.Entity<ResidenceQuery>().HasMany(query => query.Tickets).WithOne(ticket => ticket.ResidenceQuery).HasForeignKey("ResidenceQueryId");
+            modelBuilder.Entity<ResidenceQuery>().Ignore(query => query.Ticket);
         }
     }
 }

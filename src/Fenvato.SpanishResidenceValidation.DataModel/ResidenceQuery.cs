@@ -1,6 +1,7 @@
 namespace Fenvato.SpanishResidenceValidation.DataModel
 {
     using System.Collections.Generic;
+    using System.Linq;
 
     using Microsoft.EntityFrameworkCore.Infrastructure;
 
@@ -15,9 +16,9 @@ namespace Fenvato.SpanishResidenceValidation.DataModel
         private readonly ILazyLoader lazyLoader;
 
         /// <summary>
-        /// The ticket registered against the query.
+        /// The tickets registered against the query.
         /// </summary>
-        private Ticket ticket;
+        private ICollection<Ticket> tickets;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ResidenceQuery"/> class.
@@ -86,12 +87,20 @@ namespace Fenvato.SpanishResidenceValidation.DataModel
         public ICollection<Void> Voids { get; set; }
 
         /// <summary>
-        /// Gets or sets the ticket registered against the query.
+        /// Gets or sets the tickets registered against the query: a query may be ticketed again.
+        /// </summary>
+        public ICollection<Ticket> Tickets
+        {
+            get { return this.lazyLoader.Load(this, ref this.tickets); }
+            set { this.tickets = value; }
+        }
+
+        /// <summary>
+        /// Gets the last ticket registered against the query, or null when it has none.
         /// </summary>
         public Ticket Ticket
         {
-            get { return this.lazyLoader.Load(this, ref this.ticket); }
-            set { this.ticket = value; }
+            get { return this.Tickets?.LastOrDefault(); }
         }
     }
 }

@@ -64,11 +64,11 @@ namespace Fenvato.SpanishResidenceValidation.Tests
         /// Adds a residence query as the residence-validation part writes it.
         /// </summary>
         /// <returns>The query.</returns>
-        protected static ResidenceQuery AddQuery(string hashCode = null, string statusCode = "001", string statusDescription = "Verified", bool voided = false)
+        protected static ResidenceQuery AddQuery(string hashCode = null, string statusCode = "001", string statusDescription = "Verified", bool voided = false, string saraRecordLocator = null)
         {
             using (var container = new DataModelContainer())
             {
-                var query = new ResidenceQuery { SaraRecordLocator = NewNumber(10), HashCode = hashCode ?? NewNumber(32), BaseAmount = 100, Queried = true, Origin = "LPA", Destination = "MAD", StatusCode = statusCode, StatusDescription = statusDescription };
+                var query = new ResidenceQuery { SaraRecordLocator = saraRecordLocator ?? NewNumber(10), HashCode = hashCode ?? NewNumber(32), BaseAmount = 100, Queried = true, Origin = "LPA", Destination = "MAD", StatusCode = statusCode, StatusDescription = statusDescription };
                 container.ResidenceQuerySet.Add(query);
                 if (voided)
                 {

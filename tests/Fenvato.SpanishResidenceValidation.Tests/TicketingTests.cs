@@ -44,6 +44,23 @@ namespace Fenvato.SpanishResidenceValidation.Tests
             Assert.Equal(query.Id, ticket.ResidenceQuery.Id);
         }
 
+        [Fact]
+        public void TicketGoesToAQueryWithoutOneElseTheLastQueryIsTicketedAgain()
+        {
+            var first = AddQuery();
+            var last = AddQuery(first.HashCode, saraRecordLocator: first.SaraRecordLocator);
+            var requests = new[] { TicketRequest(first), TicketRequest(first), TicketRequest(first) };
+
+            foreach (var request in requests)
+            {
+                Assert.Equal("301", Service.DoTicketing(request).StatusCode);
+            }
+
+            Assert.Equal(last.Id, FindTicket(requests[0].TicketNumber).ResidenceQuery.Id);
+            Assert.Equal(first.Id, FindTicket(requests[1].TicketNumber).ResidenceQuery.Id);
+            Assert.Equal(last.Id, FindTicket(requests[2].TicketNumber).ResidenceQuery.Id);
+        }
+
         [Theory]
         [MemberData(nameof(InvalidRequests))]
         public void InvalidRequestIsRefusedAndNotStored(Action<TicketingRequestCompositeType> fault, string statusCode)
