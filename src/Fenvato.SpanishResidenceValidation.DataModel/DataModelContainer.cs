@@ -52,7 +52,7 @@ namespace Fenvato.SpanishResidenceValidation.DataModel
         }
 
         /// <summary>
-        /// Relates a residence query to the tickets registered against it; its last ticket is read, not stored.
+        /// Relates a residence query to the tickets registered against it; its Ticket is read from them, not stored.
         /// </summary>
         /// <param name="modelBuilder">The model builder.</param>
         protected override void OnModelCreating(ModelBuilder modelBuilder)

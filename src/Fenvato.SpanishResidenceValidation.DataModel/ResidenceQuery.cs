@@ -96,7 +96,7 @@ namespace Fenvato.SpanishResidenceValidation.DataModel
         }
 
         /// <summary>
-        /// Gets the last ticket registered against the query, or null when it has none.
+        /// Gets a ticket registered against the query, or null when it has none.
         /// </summary>
         public Ticket Ticket
         {
