@@ -13,9 +13,19 @@ namespace Fenvato.SpanishResidenceValidation.Helpers
         private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(AuthorizationHelper).Name);
 
         /// <summary>
-        /// Gets or sets the decrypted token.
+        /// The decrypted token of the request that the current thread serves.
         /// </summary>
-        public static DecryptedToken DecryptedToken { get; private set; }
+        [ThreadStatic]
+        private static DecryptedToken decryptedToken;
+
+        /// <summary>
+        /// Gets or sets the decrypted token of the request that the current thread serves.
+        /// </summary>
+        public static DecryptedToken DecryptedToken
+        {
+            get { return decryptedToken; }
+            private set { decryptedToken = value; }
+        }
 
         /// <summary>
         /// creates a new decrypter and passes the token and the service key to decrypt the token

@@ -1,5 +1,8 @@
 namespace Fenvato.SpanishResidenceValidation.Tests
 {
+    using System.Threading;
+
+    using Fenvato.SpanishResidenceValidation.Helpers;
     using Fenvato.SpanishResidenceValidation.Models;
 
     using Xunit;
@@ -21,6 +24,18 @@ namespace Fenvato.SpanishResidenceValidation.Tests
 
             Assert.Equal(statusCode, response.StatusCode);
             Assert.Equal(statusDescription, response.StatusDescription);
+        }
+
+        [Fact]
+        public void TokenReadForAnotherRequestMeanwhileLeavesThisRequestsToken()
+        {
+            Assert.True(AuthorizationHelper.AuthorizationTokenValidation(Token, "residence_validation"));
+
+            var other = new Thread(() => AuthorizationHelper.AuthorizationTokenValidation(Token.Replace("AGENCY01", "AGENCY02"), "residence_validation"));
+            other.Start();
+            other.Join();
+
+            Assert.Equal("AGENCY01", AuthorizationHelper.DecryptedToken.ClientId);
         }
 
         [Fact]

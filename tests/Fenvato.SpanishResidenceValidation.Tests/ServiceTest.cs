@@ -1,4 +1,4 @@
-// The authorization helper keeps the last token read in a static property: the tests run one at a time, as the host's calls would need.
+// The tests read back the last rows that they wrote, so they run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Fenvato.SpanishResidenceValidation.Tests
