@@ -165,7 +165,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
 
                     if (residenceQuery == null)
                     {
-                        residenceQuery = container.ResidenceQuerySet.Where(query => query.HashCode.Contains(request.ValidationHashCode)).OrderBy(x => x.Id).ToList().LastOrDefault();
+                        residenceQuery = container.ResidenceQuerySet.Where(query => request.ValidationHashCode.Length >= 32 && query.HashCode.EndsWith(request.ValidationHashCode)).OrderBy(x => x.Id).ToList().LastOrDefault();
                     }
 
                     break;

@@ -52,7 +52,8 @@ namespace Fenvato.SpanishResidenceValidation.Tests
         [InlineData(true, false, "305")]
         [InlineData(false, false, "305")]
         [InlineData(true, true, "201")]
-        public void SaraRecordLocatorVoidFindsItsQueryByTheLast32OfItsHashCode(bool sameLocator, bool otherHashCode, string statusCode)
+        [InlineData(false, false, "201", 36)]
+        public void SaraRecordLocatorVoidFindsItsQueryByTheLast32OfItsHashCode(bool sameLocator, bool otherHashCode, string statusCode, int hashCodeStart = 8)
         {
             var query = AddQuery("MFOM" + NewNumber(36));
 
@@ -60,13 +61,13 @@ namespace Fenvato.SpanishResidenceValidation.Tests
             {
                 AuthorizationToken = Token, KeyType = KeyType.SaraRecordLocator, VoidReason = "X",
                 Key = sameLocator ? query.SaraRecordLocator : NewNumber(10),
-                ValidationHashCode = otherHashCode ? "NOHASH" : query.HashCode.Substring(8)
+                ValidationHashCode = otherHashCode ? "NOHASH" : query.HashCode.Substring(hashCodeStart)
             });
 
             Assert.Equal(statusCode, response.StatusCode);
             var stored = LastVoid();
-            Assert.Equal(!otherHashCode, stored.Voided);
-            Assert.Equal(otherHashCode ? null : (int?)query.Id, stored.ResidenceQueries?.Id);
+            Assert.Equal(statusCode == "305", stored.Voided);
+            Assert.Equal(statusCode == "305" ? (int?)query.Id : null, stored.ResidenceQueries?.Id);
         }
 
         [Fact]
