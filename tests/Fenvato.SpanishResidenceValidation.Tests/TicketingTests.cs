@@ -3,7 +3,10 @@ namespace Fenvato.SpanishResidenceValidation.Tests
     using System;
     using System.Collections.Generic;
 
+    using Fenvato.SpanishResidenceValidation.DataModel;
     using Fenvato.SpanishResidenceValidation.Models;
+
+    using Microsoft.EntityFrameworkCore;
 
     using Xunit;
 
@@ -126,11 +129,34 @@ namespace Fenvato.SpanishResidenceValidation.Tests
 
             Assert.Equal("303", Service.DoTicketing(request).StatusCode);
             Assert.Equal("2", FindTicket(request.TicketNumber).LargeFamily);
+            Assert.True(FindTicket(request.TicketNumber).Ticketed);
 
             var reissueNumber = NewNumber(13);
             request.TicketNumber = reissueNumber;
             Assert.Equal("304", Service.DoTicketing(request).StatusCode);
             Assert.Equal(request.Key, FindTicket(reissueNumber).OldTicket.TicketNumber);
+        }
+
+        [Fact]
+        public void TicketTheDatabaseRefusesIsNotAnsweredAsRegistered()
+        {
+            var request = TicketRequest(AddQuery());
+            request.TicketNumber = "0759999999999";
+
+            using (var container = new DataModelContainer())
+            {
+                container.Database.ExecuteSqlRaw("ALTER TABLE \"TicketSet\" ADD CONSTRAINT \"Refused\" CHECK (\"TicketNumber\" <> '0759999999999')");
+                try
+                {
+                    Assert.ThrowsAny<DbUpdateException>(() => Service.DoTicketing(request));
+                }
+                finally
+                {
+                    container.Database.ExecuteSqlRaw("ALTER TABLE \"TicketSet\" DROP CONSTRAINT \"Refused\"");
+                }
+            }
+
+            Assert.Null(FindTicket(request.TicketNumber));
         }
 
         [Fact]

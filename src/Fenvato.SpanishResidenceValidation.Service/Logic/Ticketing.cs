@@ -157,6 +157,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                     catch (Exception exc)
                     {
                         TraceHelper.ErrorMessage(ClientId, Pcc, string.Format(ticketMessagePattern, "ERROR saving ticket to database", request.Key, request.PluginVersion), exc);
+                        throw;
                     }
                 }                
             }
@@ -199,6 +200,14 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                     case KeyType.TicketNumber:
                         response.StatusCode = Resources.KEY_OLDTICKETNUMBER_REQUIRED_CODE;
                         response.StatusDescription = Resources.KEY_OLDTICKETNUMBER_REQUIRED_DESCRIPTION;
+                        break;
+                    case KeyType.Undefined:
+                        response.StatusCode = Resources.KEYTYPE_REQUIRED_CODE;
+                        response.StatusDescription = Resources.KEYTYPE_REQUIRED_DESCRIPTION;
+                        break;
+                    default:
+                        response.StatusCode = Resources.INVALID_REQUEST_CODE;
+                        response.StatusDescription = Resources.INVALID_REQUEST_DESCRIPTION;
                         break;
                 }
             }
@@ -307,7 +316,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                     residenceQuery = container.ResidenceQuerySet.Where(
                         query =>
                         query.HashCode == request.ValidationHashCode && query.Queried == queried && !query.Voids.Any(a => a.Voided))
-                        .ToList().LastOrDefault();
+                        .OrderBy(x => x.Id).ToList().LastOrDefault();
 
                     error = oldTicket == null && residenceQuery == null;
                     if (oldTicket == null)
@@ -324,6 +333,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                     break;
 
                 case KeyType.LargeFamily:
+                    error = false;
                     oldTicket = container.TicketSet.FirstOrDefault(
                                     ticketQuery => ticketQuery.TicketNumber == request.Key);
 
