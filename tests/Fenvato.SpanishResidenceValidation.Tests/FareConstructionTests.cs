@@ -64,16 +64,16 @@ namespace Fenvato.SpanishResidenceValidation.Tests
         }
 
         [Theory]
-        [InlineData(3, 1)]
-        [InlineData(1, 9)]
-        public void PassengerOrFareTheBookingFileLacksEndsInTheGenericError(int passengerNumber, int filedFareNumber)
+        [InlineData(3, 1, "PASSENGER NOT FOUND IN BOOKING FILE")]
+        [InlineData(1, 9, "FILED FARE NOT FOUND IN BOOKING FILE")]
+        public void PassengerOrFareTheBookingFileLacksEndsInTheGenericError(int passengerNumber, int filedFareNumber, string statusDescription)
         {
             var bookingFile = WriteBookingFile("RES P1/DNI/12345678Z/35016/15", "SARA P1/GARCIA/LOPEZ/MARIA");
 
             var response = Modify(bookingFile, passengerNumber, filedFareNumber, AddQuery().HashCode);
 
             Assert.Equal("404", response.StatusCode);
-            Assert.StartsWith("NO FILED FARE DISPLAYED", response.StatusDescription);
+            Assert.StartsWith(statusDescription, response.StatusDescription);
             Assert.Contains("NO CHANGES WRITTEN", response.StatusDescription);
             Assert.Equal(FareConstruction, ReadFareConstruction(bookingFile));
         }

@@ -66,6 +66,8 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                             if (!responseCommandTTL.Any(l => l.Trim().Equals("DATA ACCEPTED *")))
                             {
                                 TraceHelper.VerboseMessage(ClientId, Pcc, "ERROR UPDATING FARE CONSTRUCTION");
+                                modifyFareConstructionResponse.StatusCode = Resources.MODIFYFARE_ERROR_GENERIC_CODE;
+                                modifyFareConstructionResponse.StatusDescription += string.Join(Environment.NewLine, responseCommandTTL) + Environment.NewLine;
                             }
                             gwf.SendTerminalCommand("FBF");
                             gwf.SendTerminalCommand("R.SARA");
@@ -119,7 +121,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                         modifyFareConstructionResponse.StatusDescription += error;
                     }
                 }
-                else
+                else if (string.IsNullOrEmpty(modifyFareConstructionResponse.StatusCode))
                 {
                     modifyFareConstructionResponse.StatusCode = Resources.MODIFYFARE_OK_CODE;
                     modifyFareConstructionResponse.StatusDescription = Resources.MODIFYFARE_OK_DESCRIPTION;
@@ -370,9 +372,14 @@ namespace Fenvato.SpanishResidenceValidation.Logic
         /// Builds the name modification command.
         /// </summary>
         /// <param name="bookingFile">The booking file.</param>
-        /// <returns>The command to modify a name.</returns>
+        /// <returns>The command to modify a name, or null when the booking file lacks the passenger or the filed fare.</returns>
         public string BuildNameModificationCommand(GalileoWebServicesFactory gwf,BookingFile bookingFile, ModifyFareConstructionRequest petitionRequest)
         {
+            if (!bookingFile.Passengers.Any(x => x.PassengerNumber == petitionRequest.PassengerNumber) || !bookingFile.FiledFares.Any(x => x.Number == petitionRequest.FiledFareNumber))
+            {
+                return null;
+            }
+
             TraceHelper.VerboseMessage(ClientId, Pcc, "Get Container");
             using (var storageContext = new DataModelContainer())
             {
