@@ -46,7 +46,7 @@ namespace Fenvato.SpanishResidenceValidation.Helpers
             {
                 description = Resources.VERIFIED_DESCRIPTION;
             }
-            else if (response.StatusCode == "003" && response.ValidationHashCode.StartsWith("MFOM"))
+            else if (response.StatusCode == Resources.SARA_ERROR_CODE && response.ValidationHashCode.StartsWith("MFOM"))
             {
                 description = Resources.NOT_VERIFIED_DESCRIPTION;
             }
@@ -66,7 +66,7 @@ namespace Fenvato.SpanishResidenceValidation.Helpers
             {
                 description = Resources.VERIFIED_DESCRIPTION;
             }
-            else if (statusCode == "003" && hashCode.StartsWith("MFOM"))
+            else if (statusCode == Resources.SARA_ERROR_CODE && hashCode.StartsWith("MFOM"))
             {
                 description = Resources.NOT_VERIFIED_DESCRIPTION;
             }
