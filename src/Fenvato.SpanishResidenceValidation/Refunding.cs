@@ -10,7 +10,7 @@ namespace Fenvato.SpanishResidenceValidation.Logic
     {
         internal RefundResponse DoRefund(RefundRequest request)
         {
-            TraceHelper.InformationMessage("", "", $"{"Refund request received"} Ticket: {request.TicketNumber} Version: {request.PluginVersion}");
+            TraceHelper.InformationMessage("", "", $"Refund request received Ticket: {request.TicketNumber} Version: {request.PluginVersion}");
 
             var result = new RefundResponse
             {

@@ -234,13 +234,11 @@ namespace Fenvato.SpanishResidenceValidation.Logic
                     // Taxes
                     foreach (var itemTax in fare.Taxes)
                     {
-                        var tw1 = new AirTax
+                        airFare.AddTax(new AirTax
                         {
                             Amount = itemTax.Amount,
                             Code = itemTax.Code
-                        };
-
-                        airFare.AddTax(tw1);
+                        });
                     }
                     airFareManipulation.AddFare(airFare);
 
